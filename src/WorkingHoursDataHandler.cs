@@ -99,7 +99,7 @@ class WorkingHoursDataHandler:FeatureDataHandlerBase, IFileDataHandler
     {
         WorkingHoursScriptBase script = (WorkingHoursScriptBase)Script;
         // The lambda reads the value when the queued action runs, not when it is queued.
-        ExecuteReadWriteFunction(() => script.WriteWorkingHours(CurrentModelData.WorkingHours.Value, WriteNode), FeatureSet.WorkingHours.Value);
+        ExecuteReadWriteFunction(() => script.ApplyWorkingHours(CurrentModelData.WorkingHours.Value, WriteNode), FeatureSet.WorkingHours.Value);
     }
 
     public override void HandleFeatureDataReceived(string featureName)

@@ -12,8 +12,8 @@ using Utility;
 /// </summary>
 abstract class WorkingHoursScriptBase : FeatureScript
 {
-    public abstract void WriteWorkingHours(int workingHours, NetworkNode node);
-    protected abstract void ReadworkingHours_Action(NetworkNode node);
+    public abstract void ApplyWorkingHours(int workingHours, NetworkNode node);
+    protected abstract void UpdateFeatureValueInternal(NetworkNode node);
     protected abstract void WriteWorkingHoursCore(int workingHours, NetworkNode node);
     protected abstract void OnMessageReceived(CommunicationMessage message);
 
@@ -36,7 +36,7 @@ abstract class WorkingHoursScriptBase : FeatureScript
         // Old rows are cleared before queuing the read so the first row always comes from this
         // request.
         FeatureData[FeatureSet.WorkingHours.Value].Clear();
-        QueueAction(() => ReadworkingHours_Action(node), FeatureSet.WorkingHours.Value, ReadWriteStatus.Read, node);
+        QueueAction(() => UpdateFeatureValueInternal(node), FeatureSet.WorkingHours.Value, ReadWriteStatus.Read, node);
     }
 
     /// <summary>

@@ -8,7 +8,6 @@ using FeatureGenerics.Interfaces;
 using FeatureGenerics.Scripts;
 using FeatureGenerics.ViewModel;
 using FeatureGenerics.Scripts.Common;
-using CommLayer.Communication_Channels.TCP_IP_Channel;
 using FeatureGenerics.DataHandler;
 using CommLayerInterface;
 
