@@ -51,7 +51,7 @@ class WorkingHoursSetter : WorkingHoursScriptBase
     protected override void UpdateFeatureValueInternal(NetworkNode node)
     {
         ReadMemoryBank((ushort)CSTMemoryBank.WorkingHours, (byte)CSTAddresses.WorkingHours,
-            (byte)ReadWriteStatus.Write, OnMessageReceived, node);
+            4, OnMessageReceived, node);
     }
 
     /// <summary>
