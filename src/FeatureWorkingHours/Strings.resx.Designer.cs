@@ -50,7 +50,7 @@ namespace FeatureWorkingHours {
         /// <summary>
         ///   Looks up a localized string similar to Working Hours.
         /// </summary>
-        internal static string LocalizedText {
+        internal static string WorkingHoursParameterName {
             get {
                 return ResourceManagerInstance.GetString("WorkingHoursParameterName", resourceCulture);
             }

@@ -87,7 +87,7 @@ namespace FeatureWorkingHours
         public override sealed void InitializeParameterDictionary()
         {
             Dictionary<string, Parameter> dict = new Dictionary<string, Parameter>();
-            dict.Add(ParameterNames.WorkingHoursKey, new Parameter<int>(ParameterNames.WorkingHoursKey, Strings.LocalizedText) { Unit = FeatureGenericStrings.ViewModel_Hours});
+            dict.Add(ParameterNames.WorkingHoursKey, new Parameter<int>(ParameterNames.WorkingHoursKey, Strings.WorkingHoursParameterName) { Unit = FeatureGenericStrings.ViewModel_Hours});
             Parameters = dict;
         }
 
