@@ -13,7 +13,7 @@ using Utility;
 abstract class WorkingHoursScriptBase : FeatureScript
 {
     public abstract void ApplyWorkingHours(int workingHours, NetworkNode node);
-    protected abstract void UpdateFeatureValueInternal(NetworkNode node);
+    protected abstract void ReadWorkingHoursCore(NetworkNode node);
     protected abstract void WriteWorkingHoursCore(int workingHours, NetworkNode node);
     protected abstract void OnMessageReceived(CommunicationMessage message);
 
@@ -36,7 +36,7 @@ abstract class WorkingHoursScriptBase : FeatureScript
         // Old rows are cleared before queuing the read so the first row always comes from this
         // request.
         FeatureData[FeatureSet.WorkingHours.Value].Clear();
-        QueueAction(() => UpdateFeatureValueInternal(node), FeatureSet.WorkingHours.Value, ReadWriteStatus.Read, node);
+        QueueAction(() => ReadWorkingHoursCore(node), FeatureSet.WorkingHours.Value, ReadWriteStatus.Read, node);
     }
 
     /// <summary>

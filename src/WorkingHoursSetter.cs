@@ -46,9 +46,9 @@ class WorkingHoursSetter : WorkingHoursScriptBase
     }
 
     /// <summary>
-    ///     See <see cref="WorkingHoursScriptBase.UpdateFeatureValueInternal" />
+    ///     See <see cref="WorkingHoursScriptBase.ReadWorkingHoursCore" />
     /// </summary>
-    protected override void UpdateFeatureValueInternal(NetworkNode node)
+    protected override void ReadWorkingHoursCore(NetworkNode node)
     {
         ReadMemoryBank((ushort)CSTMemoryBank.WorkingHours, (byte)CSTAddresses.WorkingHours,
             4, OnMessageReceived, node);

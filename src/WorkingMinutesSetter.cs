@@ -47,9 +47,9 @@ class WorkingMinutesSetter : WorkingHoursScriptBase
     }
 
     /// <summary>
-    ///     See <see cref="WorkingHoursScriptBase.UpdateFeatureValueInternal" />
+    ///     See <see cref="WorkingHoursScriptBase.ReadWorkingHoursCore" />
     /// </summary>
-    protected override void UpdateFeatureValueInternal(NetworkNode node)
+    protected override void ReadWorkingHoursCore(NetworkNode node)
     {
         ReadMemoryBank((ushort)CSTMemoryBank.LaPrlFuncsMemType,
             (byte)CSTPlcAddresses.WorkingHoursLocationHighPart, 3, OnMessageReceived, node);
