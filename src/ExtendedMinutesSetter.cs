@@ -19,11 +19,11 @@ class ExtendedMinutesSetter : WorkingMinutesSetter
     /// <summary>
     ///     <see cref="WorkingMinutesSetter.WriteWorkingHoursCore" />
     /// </summary>
-    protected override void WriteWorkingHoursCore(int workingHours, NetworkNode node)
+    protected override void WriteWorkingHoursCore(int workingHoursInMinutes, NetworkNode node)
     {
         // Minutes go straight to memory as three big-endian bytes, without the command entry or
         // the extra trailing byte.
-        var data = Convert(workingHours);
+        var data = Convert(workingHoursInMinutes);
 
         // Unlock and lock surround the write to the bank that the read path reads from, so the
         // readback sees this value.

@@ -58,12 +58,12 @@ class WorkingMinutesSetter : WorkingHoursScriptBase
     /// <summary>
     ///     Sets working hours on a single node
     /// </summary>
-    protected override void WriteWorkingHoursCore(int workingHours, NetworkNode node)
+    protected override void WriteWorkingHoursCore(int workingHoursInMinutes, NetworkNode node)
     {
-        var data = System.BitConverter.GetBytes(System.Convert.ToUInt32(workingHours));
+        var data = System.BitConverter.GetBytes(System.Convert.ToUInt32(workingHoursInMinutes));
         System.Array.Reverse(data);
         // Big-endian 600 min is 00 00 02 58; after the shift the packet is 00 02 58 02.
-        var packetToSend = ShuffleBytes(data);
+        var packetToSend = ShiftBytesLeft(data);
 
         // Unlike the direct write, this goes through a command entry in another bank, with no
         // unlock/lock here.
@@ -79,25 +79,25 @@ class WorkingMinutesSetter : WorkingHoursScriptBase
     {
         // The reply holds three big-endian bytes of minutes: 00 02 58 gives 600, which becomes 10
         // hours.
-        var hoursInMinHex = (message.Data[0] << 16) + (message.Data[1] << 8) + message.Data[2];
+        var workingMinutes = (message.Data[0] << 16) + (message.Data[1] << 8) + message.Data[2];
         // Integer division drops leftover minutes, so 659 minutes reads back as 10 hours.
-        var hoursInMin = hoursInMinHex / 60;
+        var workingHours = workingMinutes / 60;
 
-        AppendWorkingHoursRow(hoursInMin);
+        AppendWorkingHoursRow(workingHours);
     }
 
     /// <summary>
     ///     Shifts the array one byte to the left and adds a trailing byte to the end
     /// </summary>
-    protected byte[] ShuffleBytes(byte[] param)
+    protected byte[] ShiftBytesLeft(byte[] data)
     {
-        var newPacket = new byte[param.Length];
+        var newPacket = new byte[data.Length];
 
         // The first byte is dropped and the others move one place left; with four input bytes it
         // keeps the low three.
-        for (var i = 1; i < param.Length; ++i)
+        for (var i = 1; i < data.Length; ++i)
         {
-            newPacket[i - 1] = param[i];
+            newPacket[i - 1] = data[i];
         }
 
         // Add the trailing byte at the end of the array
